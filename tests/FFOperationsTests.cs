@@ -12,14 +12,14 @@ namespace OEMFDTContainer.DtmInteropUtilities.Tests
         }
 
         [Fact]
-        public void SetReferencesInFdt1Xml_WritesTheFmsReferenceIntoTheFirstChild()
+        public void SetReferencesInFdt1Xml_WritesTheFdtReferenceIntoTheFirstChild()
         {
-            Guid fmsRef = Guid.NewGuid();
+            Guid fdtRef = Guid.NewGuid();
             String xml = "<FDT xmlns=\"http://www.fdtgroup.org/FDT/datatypes/common/1.1\"><Communication fdtReference=\"old\"/></FDT>";
 
-            String result = FFOperations.SetReferencesInFdt1Xml(xml, Guid.NewGuid(), fmsRef);
+            String result = FFOperations.SetReferencesInFdt1Xml(xml, fdtRef, Guid.NewGuid());
 
-            Assert.Contains("fdtReference=\"" + fmsRef.ToString("D") + "\"", result);
+            Assert.Contains("fdtReference=\"" + fdtRef.ToString("D") + "\"", result);
         }
 
         [Fact]

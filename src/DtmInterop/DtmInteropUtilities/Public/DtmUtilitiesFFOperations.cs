@@ -41,7 +41,7 @@ namespace OEMFDTContainer.DtmInterop.Utilities
                 XmlAttribute xa = root.Attributes.GetNamedItem("fdtReference") as XmlAttribute;
                 if (xa != null)
                 {
-                    xa.Value = fmsRef.ToString("D").ToLowerInvariant();
+                    xa.Value = fdtRef.ToString("D").ToLowerInvariant();
                 }
             }
             return doc.OuterXml;
