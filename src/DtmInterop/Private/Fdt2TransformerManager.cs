@@ -33,8 +33,8 @@ internal sealed class TransformerManager : InteropModuleAspectsProvider, IFdtTra
 
     public DtmParameterSchemaTransformer GetDtmParameterSchemaTransformer(Guid protocol)
     {
-        TransformerAssembly transformerManager = this.GetTransformer(protocol, true);
-        return transformerManager.CreateDtmParameterSchemaTransformer();
+        TransformerAssembly transformerAssembly = this.GetTransformer(protocol, true);
+        return transformerAssembly.CreateDtmParameterSchemaTransformer();
     }
 
     public DeviceTypeInfo CreateDeviceTypeInfo(string parametersXml)
@@ -52,20 +52,20 @@ internal sealed class TransformerManager : InteropModuleAspectsProvider, IFdtTra
 
     public FdtChannelParameterSchemaTransformer GetFdtChannelParameterSchemaTransformer(Guid protocol)
     {
-        TransformerAssembly transformerManager = this.GetTransformer(protocol, true);
-        return transformerManager.CreateFdtChannelParameterSchemaTransformer();
+        TransformerAssembly transformerAssembly = this.GetTransformer(protocol, true);
+        return transformerAssembly.CreateFdtChannelParameterSchemaTransformer();
     }
 
     public FdtCommunicationSchemaTransformer GetFdtCommunicationSchemaTransformer(Guid protocol)
     {
-        TransformerAssembly transformerManager = this.GetTransformer(protocol, true);
-        return transformerManager.CreateFdtCommunicationSchemaTransformer();
+        TransformerAssembly transformerAssembly = this.GetTransformer(protocol, true);
+        return transformerAssembly.CreateFdtCommunicationSchemaTransformer();
     }
 
     public FdtScanSchemaTransformer2 GetFdtScanSchemaTransformer2(Guid protocol)
     {
-        TransformerAssembly transformerManager = this.GetTransformer(protocol, true);
-        return transformerManager.CreateFdtScanSchemaTransformer2();
+        TransformerAssembly transformerAssembly = this.GetTransformer(protocol, true);
+        return transformerAssembly.CreateFdtScanSchemaTransformer2();
     }
 
     public bool IsProtocolSupported(Guid protocolId)
@@ -75,8 +75,8 @@ internal sealed class TransformerManager : InteropModuleAspectsProvider, IFdtTra
 
     public bool IsSameTransformer(Guid protocol, Guid subprotocol)
     {
-        TransformerAssembly transformerManager = this.GetTransformer(protocol, false);
-        return transformerManager != null ? transformerManager.GetProtocolIds().Contains(subprotocol) : false;
+        TransformerAssembly transformerAssembly = this.GetTransformer(protocol, false);
+        return transformerAssembly != null ? transformerAssembly.GetProtocolIds().Contains(subprotocol) : false;
     }
 
     #endregion
@@ -107,8 +107,8 @@ internal sealed class TransformerManager : InteropModuleAspectsProvider, IFdtTra
                         string currentFileContent = currentFileReader.ReadToEnd();
 
                         // use the serializer to load the object from file
-                        var transformerContainer = DataContractHelper.Deserialize<TransformerManifest>(currentFileContent);
-                        result.Add(transformerContainer);
+                        var transformerManifest = DataContractHelper.Deserialize<TransformerManifest>(currentFileContent);
+                        result.Add(transformerManifest);
                     }
                 }
                 catch (Exception ex)
@@ -151,19 +151,19 @@ internal sealed class TransformerManager : InteropModuleAspectsProvider, IFdtTra
     }
 
     /// <summary>
-    /// Get an instance of transformerContainer which supports desired protocol
+    /// Get an instance of TransformerAssembly which supports desired protocol
     /// </summary>
     /// <param name="protocol">Protocol Id of desired transformer</param>
     /// <param name="throwIfNotExists">Specifies, wheater an exception must be thrown if transformer is not found</param>
     /// <returns>An instance of TransformerAssembly if transformer is found, otherwise <value>Null</value>.</returns>
     private TransformerAssembly GetTransformer(Guid protocol, bool throwIfNotExists)
     {
-        TransformerAssembly transformerManager = _transformers.FirstOrDefault(k => k.GetProtocolIds().Contains(protocol));
-        if (transformerManager == null && throwIfNotExists)
+        TransformerAssembly transformerAssembly = _transformers.FirstOrDefault(k => k.GetProtocolIds().Contains(protocol));
+        if (transformerAssembly == null && throwIfNotExists)
         {
             String msg = String.Format(CultureInfo.InvariantCulture, TransformerIsNotFound, protocol);
             throw new FdtInteropException(this, msg);
         }
-        return transformerManager;
+        return transformerAssembly;
     }
 }

@@ -19,11 +19,11 @@ internal sealed class TransformerAssembly : InteropModuleAspectsProvider
     private readonly List<Guid> _protocols;
     private readonly AssemblyInfo _assemblyInfo;
      
-    public TransformerAssembly(IBaseAspects baseAspects, TransformerManifest transformerContainer)
+    public TransformerAssembly(IBaseAspects baseAspects, TransformerManifest transformerManifest)
         : base(baseAspects)
     {
-        _assemblyInfo = transformerContainer.AssemblyInfo;
-        _protocols = new List<Guid> { transformerContainer.ProtocolId };
+        _assemblyInfo = transformerManifest.AssemblyInfo;
+        _protocols = new List<Guid> { transformerManifest.ProtocolId };
     }
 
     public AssemblyInfo GetAssemblyInfo()
