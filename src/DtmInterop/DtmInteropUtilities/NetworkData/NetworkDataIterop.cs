@@ -43,10 +43,10 @@ namespace OEMFDTContainer.DtmInterop.Utilities
             }
 
             // 1. Search for the toplevel network data which is right 
-            var searchedItem = items.FirstOrDefault(i => (i is NetworkData) && ((NetworkData)i).Id == networkData.Id) as NetworkData;
+            var searchedItem = items.FirstOrDefault(i => (i is NetworkData) && ((NetworkData)i).Id == networkData.Id);
             if (searchedItem != null)
             {
-                return !Equals(searchedItem, networkData);
+                return !AreEqualByPublicProperties(searchedItem, networkData);
             }
 
             // 2. Search for the correct network data in all sub network data groups
@@ -106,9 +106,7 @@ namespace OEMFDTContainer.DtmInterop.Utilities
             }
 
             // 2. Search for the correct network data in all sub network data groups
-            var result = items.OfType<NetworkDataGroup>().Any(subGroup => NetworkDataIterop.ReplaceNetworkData(subGroup.NetworkDataItems, networkData));
-
-            return result;
+            return items.OfType<NetworkDataGroup>().Any(subGroup => NetworkDataIterop.ReplaceNetworkData(subGroup.NetworkDataItems, networkData));
         }
 
 
@@ -119,7 +117,7 @@ namespace OEMFDTContainer.DtmInterop.Utilities
         /// <param name="first">First object to compare</param>
         /// <param name="second">Second object to compare</param>
         /// <returns>true if objects are equal, false otherwise</returns>
-        static Boolean Equals(object first, object second)
+        static Boolean AreEqualByPublicProperties(object first, object second)
         {
             if (first == null && second == null)
                 return true;
@@ -139,7 +137,7 @@ namespace OEMFDTContainer.DtmInterop.Utilities
                 var method = property.GetGetMethod();
                 var value1 = method.Invoke(first, null);
                 var value2 = method.Invoke(second, null);
-                if (!Equals(value1, value2)) //recursion
+                if (!AreEqualByPublicProperties(value1, value2)) //recursion
                 {
                     return false;
                 }
